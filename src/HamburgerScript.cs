@@ -59,7 +59,11 @@ public class HamburgerScript : MonoBehaviour
 
     public void Stop()
     {
-
+        for (int i = 0; i < hbSprites.Length; i++)
+        {
+            StartCoroutine(Fade(i, runT, i * delayT));
+        }
+        isPlaying = false;
     }
 
 }
