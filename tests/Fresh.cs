@@ -56,5 +56,8 @@ public abstract class Fresh
 	/// <summary>
 	/// Opens the parental lock with a button and answers it.
 	/// </summary>
-	protected static void Unlock(string button, bool right = true) => Do("click " + button, "wait 1", "click " + Answers(right)[0], "wait 1");
+	protected static void Unlock(string button, bool right = true) {
+		Do("click " + button, "wait 1");
+		Do("click " + Answers(right)[0], "wait 1");
+	}
 }
