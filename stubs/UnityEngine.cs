@@ -173,7 +173,7 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 		public Quaternion rotation = Quaternion.identity;
 
-		public Transform parent { get => _parent; set => SetParent(value); }
+		public Transform parent => _parent;
 
 		public Vector3 position {
 			get => (_parent == null ? Vector3.zero : _parent.position) + localPosition;
@@ -302,7 +302,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Return, Escape, Space }
+	public enum KeyCode { None, Escape }
 
 	public static class Input
 	{
