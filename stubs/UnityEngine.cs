@@ -171,7 +171,7 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
-		public Quaternion rotation = Quaternion.identity;
+		public Quaternion rotation;
 
 		public Transform parent => _parent;
 
@@ -216,10 +216,7 @@ namespace UnityEngine
 		public override string ToString() => FormattableString.Invariant($"({x:0.##}, {y:0.##}, {z:0.##})");
 	}
 
-	public struct Quaternion
-	{
-		public static Quaternion identity => new Quaternion();
-	}
+	public struct Quaternion { }
 
 	public struct Color
 	{
