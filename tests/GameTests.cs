@@ -74,15 +74,6 @@ public class GameTests : Fresh
 		}
 	}
 
-	[Theory]
-	[InlineData(1600, 1000, 5.6f)]
-	[InlineData(1000, 1000, 5.5f)]
-	public void CameraSizeFitsTheAspect(int width, int height, float size) {
-		Start();
-		Do($"screen {width} {height}", "click Button_play", "wait 0.1");
-		Assert.Equal(size, Camera.main.orthographicSize);
-	}
-
 	[Fact]
 	public void SoundsPlayUnlessOffAndMusicFades() {
 		Do("call SoundManager playSfxBark");

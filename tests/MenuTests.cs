@@ -165,4 +165,12 @@ public class MenuTests : Fresh
 		Assert.Equal("", LocalizationManager.i.GetText("NO_SUCH_ID"));
 		Assert.Contains("NO_SUCH_ID", output.ToString());
 	}
+
+	[Theory]
+	[InlineData(1600, 1000, 5.6f)]
+	[InlineData(1000, 1000, 5.5f)]
+	public void CameraSizeFitsTheAspect(int width, int height, float size) {
+		Do($"screen {width} {height}", "click Button_play", "wait 0.1");
+		Assert.Equal(size, Camera.main.orthographicSize);
+	}
 }
