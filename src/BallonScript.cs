@@ -125,6 +125,7 @@ public class BallonScript : MonoBehaviour
             allBallons[i].transform.position = new Vector3(Random.Range(-9.0f, 9.0f), -generatetPosY, this.transform.position.z + (i * 0.1f));
             allBallons[i].transform.name = "Ballon_" + i;
             speed[i] = Random.Range(speedFrom, speedTo);
+            scripts[i].reset();
             allBallons[i].SetActive(true);
             scripts[i].setIdx(i);
             allBallons[i].transform.localScale = getSizeVector();

@@ -92,9 +92,10 @@ public class ScreenManagerScript : MonoBehaviour
 			if( !screenMainMenu.activeSelf && screenQuit.activeSelf ) {
 				callMenuFromQuit();
 			} else if( screenMainMenu.activeSelf && !screenParent.activeSelf ) {
-				// Mode 1 makes a correct answer open the quit screen, and mode 0 opens options.
-				_nextMode = 1;
+				// Mode 1 makes a correct answer open the quit screen, and mode 0 opens options. It is set
+				// after the call, so a button still selected from an earlier click does not override it.
 				callParentalLock();
+				_nextMode = 1;
 			} else if( !screenMainMenu.activeSelf && screenOptions.activeSelf ) {
 				callMenu();
 			} else if( screenAbout.activeSelf && !screenOptions.activeSelf ) {
@@ -173,7 +174,7 @@ public class ScreenManagerScript : MonoBehaviour
 
 		lockAnimation();
 		SoundManagerScript.instance.playSfxClick();
-		// With nothing selected, _nextMode keeps its earlier value, such as the 1 set by Escape.
+		// With nothing selected, _nextMode keeps its earlier value; Escape sets 1 after this call.
 		if( EventSystem.current.currentSelectedGameObject != null) {
 			var objName = EventSystem.current.currentSelectedGameObject.name;
 			_nextMode = objName == "Button_settings" ? 0 : 1;
