@@ -70,14 +70,14 @@ public class BallonScript : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    int iActiveCounter = 0;
+    int iInactiveCounter = 0;
 
     int rand;
 
     // Update is called once per frame
     void Update()
     {
-        iActiveCounter = 0;
+        iInactiveCounter = 0;
 
         for (int i = 0; i < MAX_BALLONS; i++)
         {
@@ -108,8 +108,8 @@ public class BallonScript : MonoBehaviour
             // Stop.
             if (isPlaying && !allBallons[i].activeSelf)
             {
-                iActiveCounter++;
-                isPlaying = iActiveCounter < 24;
+                iInactiveCounter++;
+                isPlaying = iInactiveCounter < 24;
             }
         }
     }
@@ -118,7 +118,7 @@ public class BallonScript : MonoBehaviour
     {
         stop = false;
         isPlaying = true;
-        iActiveCounter = 0;
+        iInactiveCounter = 0;
         for (int i = 0; i < MAX_BALLONS; i++)
         {
             generatetPosY = Random.Range(7f, 8.5f);
