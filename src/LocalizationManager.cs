@@ -88,7 +88,7 @@ public class LocalizationManager
         }
         catch (KeyNotFoundException e)
         {
-            Debug.Log(e.Message.ToString());
+            Debug.Log(e.Message);
             return string.Empty;
         }
     }
