@@ -36,7 +36,7 @@ public class ScreenManagerScript : MonoBehaviour
 	private Vector3 vecQuitBase;
 
 	private Vector3 vecReturnPuzzle;
-	private Vector3 bQBVec = new Vector3(320, 320, 00);
+	private Vector3 bQBVec = new Vector3(320, 320, 0);
 	private Vector3 bOBVec = new Vector3(-320, 320, 0);
 	private Vector3 bPBVec = new Vector3(0, -880, 0);
 
