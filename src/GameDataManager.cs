@@ -1,12 +1,12 @@
 using System;
 using UnityEngine;
 
+/// <summary>
+/// Kept across scenes so the selected mode survives loading the game scene.
+/// </summary>
 [Serializable()]
 public class GameDataManager : MonoBehaviour
 {
-    /// <summary>
-    /// Kept across scenes so the selected mode survives loading the game scene.
-    /// </summary>
     [SerializeField]
     public Sprite levelImage;
 
